@@ -1,0 +1,7 @@
+namespace SolmeNex.GraphQL.ClientInterface
+{
+    public enum GraphErrorCode
+    {
+        UNKNOWN
+    }
+}
