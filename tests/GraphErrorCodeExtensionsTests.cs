@@ -6,9 +6,8 @@ public class GraphErrorCodeExtensionsTests
     [Fact]
     public void DefinedCodeMapsToItselfAndAnyOtherToUnknown()
     {
-        var defined = (int)GraphErrorCode.UNKNOWN;
-        Assert.True(GraphErrorCodeExtensions.IsGraphQLErrorCode(defined));
-        Assert.Equal(GraphErrorCode.UNKNOWN, GraphErrorCodeExtensions.GetGraphQLErrorCode(defined));
+        Assert.True(GraphErrorCodeExtensions.IsGraphQLErrorCode((int)GraphErrorCode.UNKNOWN));
+        Assert.Equal(GraphErrorCode.UNKNOWN, GraphErrorCodeExtensions.GetGraphQLErrorCode((int)GraphErrorCode.UNKNOWN));
         Assert.False(GraphErrorCodeExtensions.IsGraphQLErrorCode(404));
         Assert.Equal(GraphErrorCode.UNKNOWN, GraphErrorCodeExtensions.GetGraphQLErrorCode(404));
     }

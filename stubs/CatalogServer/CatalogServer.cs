@@ -63,7 +63,6 @@ public class CatalogServer : IDisposable
             options.Query = request.Query;
             options.Variables = request.Variables;
         });
-        context.Response.ContentType = "application/json";
         await _serializer.WriteAsync(context.Response.OutputStream, result);
         context.Response.Close();
     }

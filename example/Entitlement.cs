@@ -1,0 +1,4 @@
+public class Entitlement
+{
+    public bool Owned { get; set; }
+}

@@ -1,0 +1,7 @@
+[ExclusiveFetchRequest]
+public class ExclusiveEntitlementQuery : EntitlementQuery
+{
+    public ExclusiveEntitlementQuery(string id) : base(id)
+    {
+    }
+}
