@@ -43,7 +43,7 @@ namespace SolmeNex.GraphQL.ClientInterface
         /// Does nothing if networking has failed to initialize or been shutdown.
         /// If networking is active, will (1) update network connections and manager (2) process
         /// pending requests/callbacks and (3) scan/cleanup pending requests and callbacks older
-        /// than the timeout defined in CatalogClientDefines.
+        /// than the timeout defined in Defines.
         /// </summary>
         /// <param name="deltaTime">Delta time since the last frame (Time.deltaTime)</param>
         void Update(float deltaTime);
