@@ -51,7 +51,7 @@ namespace SolmeNex.GraphQL
             }
             foreach (var request in _pending.Keys.ToList())
             {
-                var attempt = request.attempts[request.attempts.Count - 1];
+                var attempt = request.LatestAttempt;
                 if (request.HasCompletedRequest)
                     Finish(request, attempt.exception == null ? JObject.Parse(attempt.rawResponseData)["data"] : null, attempt.exception);
                 else if ((DateTime.Now - attempt.started).TotalMilliseconds <= Defines.BaseTimeoutMs) continue;
@@ -142,7 +142,7 @@ namespace SolmeNex.GraphQL
         /// </summary>
         private async Task Post(Request request)
         {
-            var attempt = request.attempts[request.attempts.Count - 1];
+            var attempt = request.LatestAttempt;
             try
             {
                 var body = JsonConvert.SerializeObject(new { query = request.Query, variables = request.Variables });
@@ -167,7 +167,7 @@ namespace SolmeNex.GraphQL
         /// </summary>
         private void Finish(Request request, JToken data, Exception exception)
         {
-            var attempt = request.attempts[request.attempts.Count - 1];
+            var attempt = request.LatestAttempt;
             if (exception != null && attempt.exception == null) attempt.RegisterException(exception);
             attempt.FinishAttempt();
             var completion = _pending[request];

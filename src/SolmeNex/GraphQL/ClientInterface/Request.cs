@@ -18,9 +18,11 @@ namespace SolmeNex.GraphQL.ClientInterface
             Variables = variables;
         }
 
+        internal AttemptData LatestAttempt => attempts[attempts.Count - 1];
+
         /// <summary>
         /// True when the latest attempt has ended.
         /// </summary>
-        public bool HasCompletedRequest => attempts.Count > 0 && attempts[attempts.Count - 1].IsFinished();
+        public bool HasCompletedRequest => attempts.Count > 0 && LatestAttempt.IsFinished();
     }
 }
